@@ -1,0 +1,4 @@
+public class PhotonEventInfo {
+    public int data;
+    public string eventCode;
+};
