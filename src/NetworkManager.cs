@@ -504,7 +504,7 @@ public class NetworkManager : PunBehaviour
     }
     
 
-    public void LeaveRoom(bool flag)
+    public void LeaveRoom(bool flag = false)
     {
         playfabLoginObj.RemoveSharedGroupDataMember();
         Globals.PlayfabSharedGroupId = string.Empty;

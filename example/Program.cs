@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the engine's part. Loads the entry scene, then reads commands, one per line, and runs a
+/// frame after each.
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Scenes.Start(args.Length > 0 ? args[0] : "playerprefs.txt");
+        string line;
+        while (!Application.quitting && (line = Console.ReadLine()) != null)
+        {
+            try
+            {
+                Command(line.Trim());
+            }
+            catch (Exception e)
+            {
+                Engine.Print("Error: " + e.Message);
+            }
+        }
+    }
+
+    public static void Command(string line)
+    {
+        var words = line.Split(' ', 2);
+        string rest = words.Length > 1 ? words[1] : "";
+        switch (words[0])
+        {
+            case "click": Click(rest); break;
+            case "wait": Engine.Run(float.Parse(rest)); return;
+            case "show": Console.Write(Engine.Dump()); return;
+            case "quit": Application.Quit(); return;
+            case "": return;
+            default: Engine.Print("Unknown command: " + words[0]); return;
+        }
+        Engine.Frame();
+    }
+
+    // Calls that public method of the active component of that type, as a button or field bound to it would.
+    static void Click(string rest)
+    {
+        var words = rest.Split(' ', 2);
+        var name = words[0].Split('.');
+        var target = Engine.Live().SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == name[0]);
+        if (target == null)
+        {
+            Engine.Print("No active " + name[0]);
+            return;
+        }
+        var method = target.GetType().GetMethod(name[1]);
+        var parameters = method.GetParameters();
+        method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, parameters.Length == 0 ? null : new[] { Convert.ChangeType(words[1], parameters[0].ParameterType) }, null);
+    }
+}
