@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The start: does the engine's part. Loads the entry scene, then reads commands, one per line, and runs a
@@ -22,7 +23,7 @@ public static class Program
             }
             catch (Exception e)
             {
-                Engine.Print("Error: " + e.Message);
+                Engine.Print("Error: " + e);
             }
         }
     }
@@ -34,6 +35,10 @@ public static class Program
         switch (words[0])
         {
             case "click": Click(rest); break;
+            case "toggle": Engine.Live().Single(g => g.name == rest).GetComponent<Toggle>().isOn ^= true; break;
+            case "tap": if (!Engine.Tap(rest)) Engine.Print("Nothing to tap: " + rest); break;
+            case "key": Engine.Press(Enum.Parse<KeyCode>(rest)); break;
+            case "internet": Application.internetReachability = rest == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; break;
             case "wait": Engine.Run(float.Parse(rest)); return;
             case "show": Console.Write(Engine.Dump()); return;
             case "quit": Application.Quit(); return;

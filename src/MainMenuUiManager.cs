@@ -579,6 +579,7 @@ public class MainMenuUiManager : MonoBehaviour
     void InitPlayerName()
     {
         string playerName = PlayerPrefsManager.GetPlayerName();
+        Config.PlayerName = playerName;
         lblPlayerName.text = playerName;
         lblPlayerStatsPlayerName.text = playerName;
         playerNameInputField.text = playerName;

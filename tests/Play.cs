@@ -31,12 +31,26 @@ public static class Play
         return prefsFile;
     }
 
+    // Starts the game and logs in as a guest: the main menu is up.
+    public static string Login(string prefsFile = null)
+    {
+        prefsFile = Start(prefsFile);
+        Do("click Login.OnLoginAsGuest", "wait 1");
+        return prefsFile;
+    }
+
     public static void Do(params string[] commands)
     {
         foreach (var command in commands) Program.Command(command);
     }
 
     public static T Find<T>(string name) => Engine.Live().Single(g => g.name == name).GetComponent<T>();
+
+    public static bool Shown(string name) => Engine.Live().Any(g => g.name == name);
+
+    public static string Text(string name) => Find<TMPro.TMP_Text>(name).text;
+
+    public static string Sprite(string name) => Find<UnityEngine.UI.Image>(name).sprite?.name;
 
     public static bool Printed(string text) => Engine.output.Any(line => line.Contains(text));
 }
