@@ -167,7 +167,11 @@ public static class Scenes
         var ui = Make("UiManager", null, typeof(UiManager));
         var uiManager = ui.GetComponent<UiManager>();
         Fill(uiManager);
-        uiManager.gameplayObj = gameplay.GetComponent<GamePlayManager>();
+        var gamePlayManager = gameplay.GetComponent<GamePlayManager>();
+        uiManager.gameplayObj = gamePlayManager;
+        gamePlayManager.players = objects.Skip(1).Select(o => o.GetComponent<Player>()).ToList();
+        gamePlayManager.board = board.GetComponent<Board>();
+        gamePlayManager.uiManager = uiManager;
         for (int id = 0; id < 4; id++) uiManager.DicePositions[id].localPosition = Turn((-8, -8), id);
         objects.Add(gameplay);
         objects.Add(ui);
@@ -217,7 +221,7 @@ public static class Scenes
     static object Part(string name, string field, Type type, Transform parent)
     {
         var g = Make(name, parent, parts.TryGetValue(field, out var more) ? more : new Type[0]);
-        object made = type == typeof(GameObject) ? g : g.AddComponent(type);
+        object made = type == typeof(GameObject) ? g : type == typeof(Transform) ? g.transform : g.AddComponent(type);
         g.SetActive(!hidden.Contains(field));
         return made;
     }

@@ -86,12 +86,12 @@ public static class PlayerPrefsManager
     public static void SetVsComputerLoseStats(int count)
     {
         int curCount = GetVsComputerLoseStats();
-        PlayerPrefs.SetInt(Keys.VS_MULTIPLAYER_LOSE_STATS, curCount + count);
+        PlayerPrefs.SetInt(Keys.VS_COMPUTER_LOSE_STATS, curCount + count);
     }
 
     public static int GetVsComputerLoseStats()
     {
-        return PlayerPrefs.GetInt(Keys.VS_MULTIPLAYER_LOSE_STATS, 0);
+        return PlayerPrefs.GetInt(Keys.VS_COMPUTER_LOSE_STATS, 0);
     }
 
     public static void SetVsMultiplayerWinStats(int count)
