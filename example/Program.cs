@@ -11,9 +11,12 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
+    // The other phone.
+    public static SecondPeer peer;
+
     public static void Main(string[] args)
     {
-        Scenes.Start(args.Length > 0 ? args[0] : "playerprefs.txt");
+        Start(args.Length > 0 ? args[0] : "playerprefs.txt");
         string line;
         while (!Application.quitting && (line = Console.ReadLine()) != null)
         {
@@ -28,6 +31,12 @@ public static class Program
         }
     }
 
+    public static void Start(string prefsFile)
+    {
+        Scenes.Start(prefsFile);
+        peer = new SecondPeer("Rival", new ExitGames.Client.Photon.Hashtable { [Const.imgUrlKey] = "5", [Const.outOffFocus] = false });
+    }
+
     public static void Command(string line)
     {
         var words = line.Split(' ', 2);
@@ -39,6 +48,7 @@ public static class Program
             case "tap": if (!Engine.Tap(rest)) Engine.Print("Nothing to tap: " + rest); break;
             case "key": Engine.Press(Enum.Parse<KeyCode>(rest)); break;
             case "internet": Application.internetReachability = rest == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; break;
+            case "peer": Peer(rest.Split(' ')); break;
             case "wait": Engine.Run(float.Parse(rest)); return;
             case "show": Console.Write(Engine.Dump()); return;
             case "quit": Application.Quit(); return;
@@ -46,6 +56,20 @@ public static class Program
             default: Engine.Print("Unknown command: " + words[0]); return;
         }
         Engine.Frame();
+    }
+
+    static void Peer(string[] words)
+    {
+        bool done = true;
+        switch (words[0])
+        {
+            case "random": done = peer.JoinRandom(); break;
+            case "join": done = peer.Join(words[1]); break;
+            case "create": done = peer.Create(words[1]); break;
+            case "send": peer.Send(byte.Parse(words[1]), int.Parse(words[2])); break;
+            case "leave": peer.Leave(); break;
+        }
+        Engine.Print(done ? "Peer: " + string.Join(" ", words) + (peer.room != null ? " in room " + peer.room.Name + " with " + string.Join("; ", peer.others.Select(o => o.ToStringFull())) : "") : "Peer: no such room");
     }
 
     // Calls that public method of the active component of that type, as a button or field bound to it would.

@@ -48,6 +48,8 @@ public class GamePlayManager : MonoBehaviour
         EventHandler.AddListener(EEventID.EVENT_ON_CHECK_FOR_DICE_VALUE, CbEventOnCheckForDiceValue);
         EventHandler.AddListener(EEventID.EVENT_ON_DICE_ROLL, CbEventOnDiceRoll);
         EventHandler.AddListener(EEventID.EVENT_ON_COIN_SELECTED, CbEventOnCoinSelected);
+        EventHandler.AddListener(EEventID.EVENT_ON_RECIEVED_MULITPLAYER_COIN_DATA, CbEventOnMultiplayerCoinDataRecieved);
+        EventHandler.AddListener(EEventID.EVENT_ON_PLAYER_LEFT_ROOM_IN_GAME, CbEventOnPlayerLeftRoom);
     }
 
     private void OnDisable()
@@ -55,6 +57,8 @@ public class GamePlayManager : MonoBehaviour
         EventHandler.RemoveListener(EEventID.EVENT_ON_CHECK_FOR_DICE_VALUE, CbEventOnCheckForDiceValue);
         EventHandler.RemoveListener(EEventID.EVENT_ON_DICE_ROLL, CbEventOnDiceRoll);
         EventHandler.RemoveListener(EEventID.EVENT_ON_COIN_SELECTED, CbEventOnCoinSelected);
+        EventHandler.RemoveListener(EEventID.EVENT_ON_RECIEVED_MULITPLAYER_COIN_DATA, CbEventOnMultiplayerCoinDataRecieved);
+        EventHandler.RemoveListener(EEventID.EVENT_ON_PLAYER_LEFT_ROOM_IN_GAME, CbEventOnPlayerLeftRoom);
     }
 
     void Start()
@@ -271,16 +275,55 @@ public class GamePlayManager : MonoBehaviour
 
     void CbEventOnCoinSelected(object data)
     {
-        Coin coin = Coins(currentPlayer).ElementAt((int)data);
-        if (wait != Wait.COIN || !IsLocalHuman(currentPlayer) || !CanMove(coin, Config.DiceRoolValue))
+        if (IsLocalHuman(currentPlayer))
+        {
+            ChooseCoin((int)data);
+        }
+    }
+
+    /// <summary>
+    /// The other device's player chose this coin.
+    /// </summary>
+    void CbEventOnMultiplayerCoinDataRecieved(object data)
+    {
+        if (!IsLocalHuman(currentPlayer))
+        {
+            ChooseCoin((int)data);
+        }
+    }
+
+    /// <summary>
+    /// A coin chosen on this device in its own turn goes to the other device too.
+    /// </summary>
+    void ChooseCoin(int index)
+    {
+        Coin coin = Coins(currentPlayer).ElementAt(index);
+        if (wait != Wait.COIN || !CanMove(coin, Config.DiceRoolValue))
         {
             return;
         }
-        if (IsOnline())
+        if (IsOnline() && IsLocalHuman(currentPlayer))
         {
-            uiManager.iControllerManager.SendCoinData((int)data);
+            uiManager.iControllerManager.SendCoinData(index);
         }
         StartCoroutine(MoveCoin(coin, Config.DiceRoolValue));
+    }
+
+    /// <summary>
+    /// The player on this device wins a game that the other player left.
+    /// </summary>
+    void CbEventOnPlayerLeftRoom(object data)
+    {
+        if (isGameOver)
+        {
+            return;
+        }
+        Player me = seated.First(IsLocalHuman);
+        Player other = seated.First(p => p != me);
+        UiManager.winnerInfoList.Clear();
+        UiManager.winnerInfoList.Add(new WinnerInfo { playerId = me.playerId, playerName = me.playerName, isWinner = true, gameMode = Config.currentGameMode });
+        UiManager.winnerInfoList.Add(new WinnerInfo { playerId = other.playerId, playerName = other.playerName, isWinner = false, gameMode = Config.currentGameMode });
+        EndGame();
     }
 
     IEnumerator MoveCoin(Coin coin, int roll)

@@ -472,6 +472,7 @@ public class NetworkManager : PunBehaviour
 		playerHastable[Const.outOffFocus] = false;
 		PhotonNetwork.playerName = PlayerPrefsManager.GetPlayerName();
 		PhotonNetwork.player.NickName = PlayerPrefsManager.GetPlayerName();
+		PhotonNetwork.SetPlayerCustomProperties(playerHastable);
         RoomOptions room = new RoomOptions();
         room.IsOpen = true;
         room.IsVisible = false;
@@ -492,6 +493,7 @@ public class NetworkManager : PunBehaviour
 		playerHastable[Const.outOffFocus] = false;
 		PhotonNetwork.playerName = PlayerPrefsManager.GetPlayerName();
 		PhotonNetwork.player.NickName = PlayerPrefsManager.GetPlayerName();
+		PhotonNetwork.SetPlayerCustomProperties(playerHastable);
         PhotonNetwork.JoinRoom(roomName);
     }
 

@@ -161,7 +161,7 @@ internal static class Cloud
     {
         if (becomeInactive) player.IsInactive = true; else room.players.Remove(player);
         foreach (var other in room.players.Where(p => p != player)) other.othersChanged?.Invoke(player, false);
-        if (room.players.All(p => p.IsInactive)) rooms.Remove(room.Name);
+        if (room.players.All(p => p.IsInactive) && room.options.EmptyRoomTtl == 0) rooms.Remove(room.Name);
     }
 
     internal static void Raise(PhotonPlayer sender, Room room, byte code, object content)
@@ -366,10 +366,12 @@ public class SecondPeer
             received.Add((code, content));
             Engine.Print("Peer received event " + code + ": " + content);
         };
-        player.othersChanged = (other, came) => Engine.Print("Peer sees " + other.NickName + (came ? " join" : " leave"));
+        player.othersChanged = (other, came) => Engine.Print("Peer sees " + other.ToStringFull() + (came ? " join" : " leave"));
     }
 
     static RoomOptions Options(bool visible) => new RoomOptions { IsVisible = visible, MaxPlayers = 2 };
+
+    public PhotonPlayer[] others => room == null ? new PhotonPlayer[0] : room.players.Where(p => p != player).ToArray();
 
     public bool JoinRandom() => (room = Cloud.JoinRandom(player) ?? Cloud.Create(player, null, Options(true))) != null;
     public bool Join(string code) => (room = Cloud.Join(player, code)) != null;

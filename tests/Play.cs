@@ -27,7 +27,7 @@ public static class Play
             if (value is IList list && !list.IsFixedSize) list.Clear();
         }
         prefsFile = prefsFile ?? Path.GetTempFileName();
-        Scenes.Start(prefsFile);
+        Program.Start(prefsFile);
         return prefsFile;
     }
 
