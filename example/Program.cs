@@ -49,6 +49,7 @@ public static class Program
             case "key": Engine.Press(Enum.Parse<KeyCode>(rest)); break;
             case "internet": Application.internetReachability = rest == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; break;
             case "peer": Peer(rest.Split(' ')); break;
+            case "spawn": Scenes.Spawn(rest); break;
             case "wait": Engine.Run(float.Parse(rest)); return;
             case "show": Console.Write(Engine.Dump()); return;
             case "quit": Application.Quit(); return;

@@ -25,6 +25,7 @@ public static class Scenes
         ["multiplayerPlayBtn"] = new[] { typeof(Button) },
         ["diceButton"] = new[] { typeof(Button), typeof(Image) },
         ["diceAnimObj"] = new[] { typeof(Animator), typeof(AudioSource) },
+        ["DiceRool"] = new[] { typeof(SpriteRenderer), typeof(Collider2D) },
     };
 
     static Scenes()
@@ -129,6 +130,17 @@ public static class Scenes
         menu.SetActive(true);
     }
 
+    // An object with that component in the active scene, its fields filled as the scene builders fill them.
+    public static MonoBehaviour Spawn(string typeName)
+    {
+        var g = Make(typeName, null, parts.TryGetValue(typeName, out var more) ? more : new Type[0]);
+        var script = (MonoBehaviour)g.AddComponent(typeof(Config).Assembly.GetTypes().Single(t => t.Name == typeName));
+        Fill(script);
+        if (script is CoinMover mover) mover.targetPosition = new Vector3(5, 5);
+        g.SetActive(true);
+        return script;
+    }
+
     static Vector3 Turn((int x, int y) square, int quarters)
     {
         for (int i = 0; i < quarters; i++) square = (-square.y, square.x);
@@ -188,8 +200,8 @@ public static class Scenes
         return g;
     }
 
-    // Fills each empty field of the script that a scene object would fill: objects, components, sounds, fonts.
-    // The scene's own scripts are joined by the builders.
+    // Fills each empty field of the script that a scene object would fill: objects, components, sounds, fonts,
+    // and the scene's own scripts that are already active.
     static void Fill(MonoBehaviour script)
     {
         var fields = script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
@@ -202,7 +214,8 @@ public static class Scenes
             if (type == typeof(AudioClip)) f.SetValue(script, new AudioClip(f.Name));
             else if (type == typeof(Font)) f.SetValue(script, new Font(f.Name));
             else if (IsPart(type)) f.SetValue(script, Part(f.Name, f.Name, type, script.transform));
-            else if (Element(type) is Type item && (IsPart(item) || item == typeof(Sprite)))
+            else if (typeof(MonoBehaviour).IsAssignableFrom(type)) f.SetValue(script, Engine.Live().SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(type.IsInstanceOfType));
+            else if (Element(type) is Type item && (item == typeof(Sprite) || IsPart(item) && counts.ContainsKey(f.Name)))
             {
                 var items = item == typeof(Sprite)
                     ? sprites[f.Name].Select(n => (object)new Sprite(n)).ToArray()

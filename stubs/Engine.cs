@@ -108,6 +108,7 @@ namespace UnityEngine
             TMPro.TMP_Text t => "\"" + t.text + "\"",
             TMPro.TMP_InputField f => "field \"" + f.text + "\"" + (f.interactable ? "" : " locked"),
             Text t => "\"" + t.text + "\"",
+            TextMesh t => "\"" + t.text + "\"",
             Image i => "sprite " + i.sprite?.name,
             SpriteRenderer r => "sprite " + r.sprite?.name,
             Button b => b.interactable ? "enabled" : "disabled",
