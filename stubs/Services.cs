@@ -108,7 +108,7 @@ namespace GoogleMobileAds.Api
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     Vector3 from, to;
     bool scale;
