@@ -321,8 +321,8 @@ public class GamePlayManager : MonoBehaviour
         Player me = seated.First(IsLocalHuman);
         Player other = seated.First(p => p != me);
         UiManager.winnerInfoList.Clear();
-        UiManager.winnerInfoList.Add(new WinnerInfo { playerId = me.playerId, playerName = me.playerName, isWinner = true, gameMode = Config.currentGameMode });
-        UiManager.winnerInfoList.Add(new WinnerInfo { playerId = other.playerId, playerName = other.playerName, isWinner = false, gameMode = Config.currentGameMode });
+        AddToWinners(me, true);
+        AddToWinners(other, false);
         EndGame();
     }
 
@@ -462,13 +462,18 @@ public class GamePlayManager : MonoBehaviour
     void Finish(Player player)
     {
         player.isWinner = true;
-        UiManager.winnerInfoList.Add(new WinnerInfo { playerId = player.playerId, playerName = player.playerName, isWinner = true, gameMode = Config.currentGameMode });
+        AddToWinners(player, true);
         List<Player> left = seated.Where(p => !p.isWinner).ToList();
         if (left.Count == 1)
         {
-            UiManager.winnerInfoList.Add(new WinnerInfo { playerId = left[0].playerId, playerName = left[0].playerName, isWinner = false, gameMode = Config.currentGameMode });
+            AddToWinners(left[0], false);
             EndGame();
         }
+    }
+
+    static void AddToWinners(Player player, bool isWinner)
+    {
+        UiManager.winnerInfoList.Add(new WinnerInfo { playerId = player.playerId, playerName = player.playerName, isWinner = isWinner, gameMode = Config.currentGameMode });
     }
 
     /// <summary>
