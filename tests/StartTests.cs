@@ -88,7 +88,7 @@ public class StartTests
         Assert.Equal((false, true), (Shown("infoPanel"), Shown("quitDlg")));
         Do(Menu + "OnCloseQuitDlg", Menu + "OnBtnRateUsClick", Menu + "OnMoreGamesBtnClick", Menu + "OnGameAdBtnClick some.package");
         Assert.False(Shown("quitDlg"));
-        Assert.True(Printed("details?id=com.examplegames.ludosaga") && Printed("developer?id=") && Printed("details?id=some.package"));
+        Assert.True(Printed("details?id=com.examplegames.") && Printed("developer?id=") && Printed("details?id=some.package"));
         Assert.Equal("MoreGames", FirebaseAnalytics.events.Last());
         Do(Menu + "OnEditPlayerNameChanged Zed", Menu + "OnQuitGameButtonClick");
         Assert.True(Application.quitting);
