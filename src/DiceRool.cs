@@ -36,6 +36,12 @@ public class DiceRool : MonoBehaviour
 
     void OnMouseDown()
     {
+        // A walk still running has not brought prevPos up to the new position; a tap then is
+        // ignored, since the walk reads both prevPos and random.
+        if (prevPos != currentCoinPosition)
+        {
+            return;
+        }
         prevPos = currentCoinPosition;   
 
         // The upper bound of the int Range is exclusive, so the roll is 1..6. It indexes the

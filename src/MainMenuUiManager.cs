@@ -155,7 +155,7 @@ public class MainMenuUiManager : MonoBehaviour
         else
         {
             // On the index branch the room names are cleared before play starts; the address
-            // branch leaves them and the current screen as they are.
+            // branch leaves them as they are.
             Globals.roomName = string.Empty;
             Globals.previousRoomName = string.Empty;
 
@@ -166,19 +166,19 @@ public class MainMenuUiManager : MonoBehaviour
             OpponetProfileImg.GetComponent<Image>().sprite = AssetsManager.instance.profileSprites[index];
             Globals.OpponentImgUrl = index.ToString();
             Debug.Log("Index : " + index);
-            lblMulitplayerOpponentName.text = Config.opponentName;
-            searchingPlayerAnimObj.GetComponent<Animator>().speed = 0;
-            searchingPlayerAnimObj.SetActive(false);
-            // Only random multiplayer plays the coin animation, which loads the gameplay scene
-            // when it ends; every other mode loads the scene at once.
-            if (Config.currentGameMode == Core.GameMode.MULITPLAYER)
-            {
-                InitCoinCollectionAnimation();
-            }
-            else
-            {
-                SceneManager.LoadScene(Config.GAMEPLAY_SCENE);
-            }
+        }
+        lblMulitplayerOpponentName.text = Config.opponentName;
+        searchingPlayerAnimObj.GetComponent<Animator>().speed = 0;
+        searchingPlayerAnimObj.SetActive(false);
+        // Only random multiplayer plays the coin animation, which loads the gameplay scene
+        // when it ends; every other mode loads the scene at once.
+        if (Config.currentGameMode == Core.GameMode.MULITPLAYER)
+        {
+            InitCoinCollectionAnimation();
+        }
+        else
+        {
+            SceneManager.LoadScene(Config.GAMEPLAY_SCENE);
         }
     }
 
@@ -448,7 +448,7 @@ public class MainMenuUiManager : MonoBehaviour
         {
             // btnType was set by the button that started the wait, and it decides which screen
             // opens once connected.
-            if (btnType == BtnType.MultiplayerBtn)
+            if (btnType == BtnType.MultiplayerBtn && PlayerPrefsManager.GetTotalGoldCoins() >= 100)
             {
                 ShowMultiplayerInfoDlg();
             }

@@ -312,7 +312,7 @@ public class NetworkManager : PunBehaviour
     {
         Debug.Log(codeAndMsg[0]);
         Debug.Log(codeAndMsg[1]);
-        int c = codeAndMsg[0].GetHashCode();
+        int c = System.Convert.ToInt32(codeAndMsg[0]);
         if (c == 32758)
         {
             EventHandler.TriggerEvent(EEventID.EVENT_ON_PRIVATE_DOES_NOT_EXISTS, string.Empty);

@@ -125,11 +125,14 @@ public class UiManager : MonoBehaviour
     private void UpdatePlayerImage()
     {
         playerImg.SetActive(true);
-        // The stored image strings are parsed as indices into profileSprites. int.Parse throws if
-        // a string is not numeric.
+        // The stored image strings are parsed as indices into profileSprites. An opponent's value of
+        // three or more characters is a picture address, as in the main menu, and keeps its sprite.
         playerImg.GetComponent<Image>().sprite = AssetsManager.instance.profileSprites[int.Parse(PlayerPrefsManager.GetPlayerImgUrl())];
         OpponentImg.SetActive(true);
-        OpponentImg.GetComponent<Image>().sprite = AssetsManager.instance.profileSprites[int.Parse(Globals.OpponentImgUrl)];
+        if (Globals.OpponentImgUrl.Length < 3)
+        {
+            OpponentImg.GetComponent<Image>().sprite = AssetsManager.instance.profileSprites[int.Parse(Globals.OpponentImgUrl)];
+        }
     }
 
     private void UpdateOpponentImage()
@@ -137,7 +140,10 @@ public class UiManager : MonoBehaviour
         OpponentImg.SetActive(true);
         OpponentImg.GetComponent<Image>().sprite = AssetsManager.instance.profileSprites[int.Parse(PlayerPrefsManager.GetPlayerImgUrl())];
         playerImg.SetActive(true);
-        playerImg.GetComponent<Image>().sprite = AssetsManager.instance.profileSprites[int.Parse(Globals.OpponentImgUrl)];
+        if (Globals.OpponentImgUrl.Length < 3)
+        {
+            playerImg.GetComponent<Image>().sprite = AssetsManager.instance.profileSprites[int.Parse(Globals.OpponentImgUrl)];
+        }
     }
 
     void CbEventOnEnableButtonDice(System.Object data)
@@ -251,7 +257,7 @@ public class UiManager : MonoBehaviour
 
     public void OnSkipTurnDiceRool()
     {
-        int randomNum = UnityEngine.Random.Range(1, 6);
+        int randomNum = UnityEngine.Random.Range(1, 7);
         if (Config.currentGameMode != GameMode.MULITPLAYER && Config.currentGameMode != GameMode.PLAY_WITH_FRIENDS)
         {
             UpdateDiceVlaue(randomNum);

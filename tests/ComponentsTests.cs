@@ -21,6 +21,7 @@ public class ComponentsTests
         Assert.Equal(Square(0), coin.position.ToString());
         Do("wait 0.3");
         Assert.Equal(Square(1), coin.position.ToString());
+        Do("tap DiceRool");
         int square = 0;
         bool undone = false;
         for (int i = 0; i < 40 && !undone; i++)

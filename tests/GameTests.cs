@@ -182,9 +182,13 @@ public class GameTests
     public void TheSkipTurnRollAndTheDiceRollTakeTheDicePath()
     {
         Start(Menu + "OnSinglePlayerBtnClick");
+        Random.InitState(SixThenOne);
         Do("click UiManager.OnSkipTurnDiceRool", "wait 2");
-        Assert.InRange(Config.DiceRoolValue, 1, 5);
-        Assert.Equal(("dice " + Config.DiceRoolValue, PlayerID.YELLOW), (Sprite("diceButton"), Config.currentPlayerTurn));
+        Assert.Equal(("dice 6", PlayerID.RED, true), (Sprite("diceButton"), Config.currentPlayerTurn, CoinOf("Red coin 1").collider.enabled));
+        Start(Menu + "OnSinglePlayerBtnClick");
+        Random.InitState(1);
+        Do("click UiManager.OnSkipTurnDiceRool", "wait 2");
+        Assert.Equal(("dice 2", 2, PlayerID.YELLOW), (Sprite("diceButton"), Config.DiceRoolValue, Config.currentPlayerTurn));
         for (int i = 0; i < 20 && !(Config.currentPlayerTurn == PlayerID.RED && DiceEnabled); i++) Do("wait 1");
         Do("click UiManager.OnDiceRoolClick", "wait 2");
         Assert.Equal("dice " + Config.DiceRoolValue, Sprite("diceButton"));

@@ -53,6 +53,15 @@ public class OnlineTests
     }
 
     [Fact]
+    public void AnOpponentWithAPictureAddressStillStartsTheMatch()
+    {
+        Login();
+        Program.peer.player.CustomProperties[Const.imgUrlKey] = "https://example.com/rival.png";
+        Do(Menu + "OnMultiPlayerBtnClick", Menu + "OnMultiPlayerPlayBtnClick", "wait 2", "peer random", "wait 2.2");
+        Assert.Equal(("GameplayScene", "https://example.com/rival.png"), (Scene, Globals.OpponentImgUrl));
+    }
+
+    [Fact]
     public void NoOpponentBringsABotWhoseDefeatPays200()
     {
         Login();
