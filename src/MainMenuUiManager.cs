@@ -420,7 +420,7 @@ public class MainMenuUiManager : MonoBehaviour
             // The reminder appears once, when 5 seconds are left.
             if (seconds == 5)
             {
-                ToastManager.instance.ToAndroidClipBoard("Please check your internet connection!");
+                ToastManager.instance.ShowToast("Please check your internet connection!");
             }
             if (Globals.IsConnectedToPhoton)
             {
@@ -716,7 +716,7 @@ public class MainMenuUiManager : MonoBehaviour
             }
             else
             {
-                ToastManager.instance.ToAndroidClipBoard("Insufficient coins, Watch rewarded video to get coins!");
+                ToastManager.instance.ShowToast("Insufficient coins, Watch rewarded video to get coins!");
             }
         }
         else
@@ -742,7 +742,7 @@ public class MainMenuUiManager : MonoBehaviour
             // The play button stays disabled until the info dialog opens again through
             // ShowMultiplayerInfoDlg.
             multiplayerPlayBtn.GetComponent<Button>().interactable = false;
-            ToastManager.instance.ToAndroidClipBoard("No internet connection");
+            ToastManager.instance.ShowToast("No internet connection");
         }
     }
 
@@ -1217,7 +1217,7 @@ public class MainMenuUiManager : MonoBehaviour
         }
         else
         {
-            ToastManager.instance.ToAndroidClipBoard("No internet connection");
+            ToastManager.instance.ShowToast("No internet connection");
         }
     }
 
@@ -1251,7 +1251,7 @@ public class MainMenuUiManager : MonoBehaviour
         }
         else
         {
-            ToastManager.instance.ToAndroidClipBoard("No internet connection");
+            ToastManager.instance.ShowToast("No internet connection");
         }
     }
 
@@ -1264,7 +1264,7 @@ public class MainMenuUiManager : MonoBehaviour
         }
         else
         {
-            ToastManager.instance.ToAndroidClipBoard("No internet connection");
+            ToastManager.instance.ShowToast("No internet connection");
         }
     }
 
@@ -1273,11 +1273,11 @@ public class MainMenuUiManager : MonoBehaviour
         SoundManager.instance.PlayBtnClickSound();
         if (Config.RoomCode == string.Empty)
         {
-            ToastManager.instance.ToAndroidClipBoard("Please, enter private room code!");
+            ToastManager.instance.ShowToast("Please, enter private room code!");
         }
         else if (Config.RoomCode.Length <= 3)
         {
-            ToastManager.instance.ToAndroidClipBoard("Invalid private room code!");
+            ToastManager.instance.ShowToast("Invalid private room code!");
         }
         else
         {
@@ -1461,12 +1461,12 @@ public class MainMenuUiManager : MonoBehaviour
             }
             else
             {
-                ToastManager.instance.ToAndroidClipBoard("Rewarded video ad not available");
+                ToastManager.instance.ShowToast("Rewarded video ad not available");
             }
         }
         else
         {
-            ToastManager.instance.ToAndroidClipBoard("No internet connection!");
+            ToastManager.instance.ShowToast("No internet connection!");
         }
     }
 }

@@ -317,7 +317,7 @@ public class NetworkManager : PunBehaviour
         {
             EventHandler.TriggerEvent(EEventID.EVENT_ON_PRIVATE_DOES_NOT_EXISTS, string.Empty);
             Debug.Log("Room does not exists");
-            ToastManager.instance.ToAndroidClipBoard("There is no empty table found with this code");
+            ToastManager.instance.ShowToast("There is no empty table found with this code");
 
         }
     }
@@ -431,7 +431,7 @@ public class NetworkManager : PunBehaviour
         }
     }
 
-    public int GenerateRanDomNumber()
+    public int GenerateRandomNumber()
     {
         int num = UnityEngine.Random.Range(2,100);
         return num;

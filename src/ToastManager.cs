@@ -13,7 +13,7 @@ public class ToastManager : MonoBehaviour
     /// <summary>
     /// Shows the text as a toast through this object's ToastMessage.
     /// </summary>
-    public void ToAndroidClipBoard(string text)
+    public void ShowToast(string text)
     {
         GetComponent<ToastMessage>().showToastOnUiThread(text);
     }

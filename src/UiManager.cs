@@ -39,7 +39,7 @@ public class UiManager : MonoBehaviour
     public GameObject OpponentImg;
 
     int[] dieValue = { 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6 };
-    int globalRanDum = 6;
+    int globalRandom = 6;
 
     public List<Image> winCoins = new List<Image>();
     public List<Image> winPlayerNameBgs = new List<Image>();
@@ -56,7 +56,7 @@ public class UiManager : MonoBehaviour
     {
         // The controller is chosen in Awake, so it exists before any event registered in OnEnable
         // can use it.
-        InitIControllermamnager();
+        InitIControllerManager();
     }
 
     private void OnEnable()
@@ -83,7 +83,7 @@ public class UiManager : MonoBehaviour
         InitMulitplayerImages();
     }
 
-    private void InitIControllermamnager()
+    private void InitIControllerManager()
     {
         // A bot match uses the single-player controller, yet InitMulitplayerImages still shows
         // avatars for it.
@@ -203,7 +203,7 @@ public class UiManager : MonoBehaviour
         diceButton.GetComponent<Button>().interactable = false;
         if (Config.currentGameMode != GameMode.MULITPLAYER && Config.currentGameMode != GameMode.PLAY_WITH_FRIENDS)
         {
-            UpdateDiceVlaue(num);
+            UpdateDiceValue(num);
         }
         else
         {
@@ -213,7 +213,7 @@ public class UiManager : MonoBehaviour
             {
                 return;
             }
-            UpdateDiceVlaue(num);
+            UpdateDiceValue(num);
         }
     }
 
@@ -260,11 +260,11 @@ public class UiManager : MonoBehaviour
         int randomNum = UnityEngine.Random.Range(1, 7);
         if (Config.currentGameMode != GameMode.MULITPLAYER && Config.currentGameMode != GameMode.PLAY_WITH_FRIENDS)
         {
-            UpdateDiceVlaue(randomNum);
+            UpdateDiceValue(randomNum);
         }
         else
         {
-            UpdateDiceVlaue(randomNum);
+            UpdateDiceValue(randomNum);
         }
     }
 
@@ -276,7 +276,7 @@ public class UiManager : MonoBehaviour
         randomNum = gameplayObj.RollingDices(randomNum);
         if (Config.currentGameMode != GameMode.MULITPLAYER && Config.currentGameMode != GameMode.PLAY_WITH_FRIENDS)
         {
-            UpdateDiceVlaue(randomNum);
+            UpdateDiceValue(randomNum);
         }
         else
         {
@@ -284,13 +284,13 @@ public class UiManager : MonoBehaviour
             {
                 return;
             }
-            UpdateDiceVlaue(randomNum);
+            UpdateDiceValue(randomNum);
         }
 
 
     }
 
-    private void UpdateDiceVlaue(int num)
+    private void UpdateDiceValue(int num)
     {
         // Disabling first prevents a second roll while the controller is still handling this one.
         diceButton.GetComponent<Button>().interactable = false;
@@ -375,14 +375,14 @@ public class UiManager : MonoBehaviour
         }
         // This runs even when the roll was sent. Unlike StopDiceRollAnimation, this path never
         // calls iControllerManager.UpdateDiceValue.
-        StartCoroutine(Func1(number));
+        StartCoroutine(PlayAiDiceRollAnimation(number));
         
     }
 
     /// <summary>
     /// Waits 0.5 seconds before playing the same roll animation used for player rolls.
     /// </summary>
-    IEnumerator Func1(int number)
+    IEnumerator PlayAiDiceRollAnimation(int number)
     {
         yield return new WaitForSeconds(0.5f);
         diceButton.GetComponent<Button>().interactable = false;
@@ -399,10 +399,10 @@ public class UiManager : MonoBehaviour
             diceAnimObj.GetComponent<AudioSource>().Play();
         }
 
-        StartCoroutine(Func(0.58f, number));
+        StartCoroutine(StopAiDiceRollAnimation(0.58f, number));
     }
 
-    private IEnumerator Func(float time,int randNumber)
+    private IEnumerator StopAiDiceRollAnimation(float time,int randNumber)
     {
         yield return new WaitForSeconds(time);
         diceAnimObj.GetComponent<Animator>().speed = 0;
