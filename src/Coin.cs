@@ -92,7 +92,7 @@ public class Coin : MonoBehaviour
 
 	public void SetPrevPosIndex(int indexPos)
 	{
-		if (this.currentIndexPosition + indexPos <= 57)
+		if (this.currentIndexPosition + indexPos <= CompileTimeConstants.COIN_MAX_POSITION)
 		{
 			this.prevPosIndex = this.currentIndexPosition;
 		}
@@ -107,7 +107,7 @@ public class Coin : MonoBehaviour
 	{
         // The collider only changes when the current dice roll keeps the coin at or below 56. At
         // 52 with a roll of 5 the call does nothing.
-        if(this.currentIndexPosition + Config.DiceRoolValue <= 56 )
+        if(this.currentIndexPosition + Config.DiceRoolValue <= CompileTimeConstants.COIN_HOME_POCKET )
 		    this.collider.enabled = flag;
 	}
 
@@ -172,7 +172,7 @@ public class Coin : MonoBehaviour
 		{
 			this.coinState = Core.CoinStatus.OUT_OF_POCKET;
 		}
-		else if (index >= 1 && index <= 50)
+		else if (index >= 1 && index <= CompileTimeConstants.COIN_COMMON_POSITIONS)
 		{
 			this.coinState = Core.CoinStatus.PLAYING;
 		}
@@ -180,7 +180,7 @@ public class Coin : MonoBehaviour
 		{
 			this.coinState = Core.CoinStatus.IN_HOME_PATH;
 		}
-		else if (index >= 56)
+		else if (index >= CompileTimeConstants.COIN_HOME_POCKET)
 		{
 			this.coinState = Core.CoinStatus.REACHED_HOME;
 			// Turning off the collider stops a coin that is home from being clicked.
@@ -244,7 +244,7 @@ public class Coin : MonoBehaviour
 		}
 		else
 		{
-			this.globalPositionIndex = currentCoinIndex + 13;
+			this.globalPositionIndex = currentCoinIndex + CompileTimeConstants.GREEN_PLAYER_START_INDEX;
 		}
 	}
 
@@ -261,7 +261,7 @@ public class Coin : MonoBehaviour
 		}
 		else
 		{
-			this.globalPositionIndex = currentCoinIndex + 26;
+			this.globalPositionIndex = currentCoinIndex + CompileTimeConstants.YELLOW_PLAYER_START_INDEX;
 		}
 	}
 
@@ -278,7 +278,7 @@ public class Coin : MonoBehaviour
 		}
 		else
 		{
-			this.globalPositionIndex = currentCoinIndex + 39;
+			this.globalPositionIndex = currentCoinIndex + CompileTimeConstants.BLUE_PLAYER_START_INDEX;
 		}
 	}
 
@@ -287,7 +287,7 @@ public class Coin : MonoBehaviour
 		// A coin in the pocket can only be selected when the last roll was a 6.
 		if (this.coinState == CoinStatus.IN_POCKET)
 		{
-			if (Config.DiceRoolValue == 6)
+			if (Config.DiceRoolValue == CompileTimeConstants.COIN_UNLOCKABLE)
 			{
 				EventHandler.TriggerEvent(EEventID.EVENT_ON_COIN_SELECTED, coindIndex);
 			}

@@ -366,7 +366,7 @@ public class NetworkManager : PunBehaviour
         Globals.previousRoomName = PhotonNetwork.room.Name;
         log.TempLblString("OnJoinedRoom : " + PhotonNetwork.room.Name);
 		Debug.Log("OnJoinedRoom");
-        if (PhotonNetwork.room.PlayerCount == 2)
+        if (PhotonNetwork.room.PlayerCount == MAX_PLAYERS)
         {
             
             if (Globals.roomName == string.Empty)
@@ -399,7 +399,7 @@ public class NetworkManager : PunBehaviour
        Debug.Log("OnPhotonPlayerConnected");
         Globals.previousRoomName = PhotonNetwork.room.Name;
         log.TempLblString("OnPhotonPlayerConnected : " + PhotonNetwork.room.Name);
-        if (PhotonNetwork.room.PlayerCount == 2 && Globals.PlayfabSharedGroupId == string.Empty)
+        if (PhotonNetwork.room.PlayerCount == MAX_PLAYERS && Globals.PlayfabSharedGroupId == string.Empty)
         {
             
             Debug.Log("OnPhotonPlayerConnected");
@@ -457,7 +457,7 @@ public class NetworkManager : PunBehaviour
 
         room.IsOpen = true;
         room.IsVisible = true;
-        room.MaxPlayers = 2;
+        room.MaxPlayers = MAX_PLAYERS;
         room.CleanupCacheOnLeave = true;
         room.EmptyRoomTtl = 0;
         room.PlayerTtl = 120000;
@@ -477,7 +477,7 @@ public class NetworkManager : PunBehaviour
         room.IsOpen = true;
         room.IsVisible = false;
         
-        room.MaxPlayers = 2;
+        room.MaxPlayers = MAX_PLAYERS;
         room.CleanupCacheOnLeave = true;
         room.EmptyRoomTtl = 120000;
         room.PlayerTtl = 120000;

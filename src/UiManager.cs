@@ -566,9 +566,9 @@ public class UiManager : MonoBehaviour
         for (int i = 0; i<winnerInfoList.Count - 1; i++)
         {
             WinnerInfo info = winnerInfoList[i];
-            // Each matching entry adds 200 coins. Local id 0 matches playerId 0, and local id 1
-            // matches YELLOW.
-            if (Config.myMulitplayerId == 0 && info.playerId == 0)
+            // Each matching entry adds 200 coins. Local id 0 matches RED, and local id 1 matches
+            // YELLOW.
+            if (Config.myMulitplayerId == 0 && info.playerId == PlayerID.RED)
             {
                 NetworkManager.instance.playfabLoginObj.AddVirtualCurrency(200);
             }
