@@ -9,8 +9,7 @@ public class Login : PunBehaviour
 
     public void OnLoginAsGuest()
     {
-        var nickName = "DemoNick";
-        nickName = GetAndroidDeviceId();
+        var nickName = GetAndroidDeviceId();
         Globals.photonLoginId = nickName;
         NetworkManager.instance.ConnectToPhoton(nickName);
     }

@@ -288,8 +288,7 @@ public class MainMenuUiManager : MonoBehaviour
             // The lower bound of 1 means the bot never takes sprite 0, and the exclusive upper
             // bound keeps the index inside the list.
             int randomProfileIndex = Random.Range(1, AssetsManager.instance.profileSprites.Count);
-            int nameLength = Const.BotNames.Length;
-            int randomIndex = Random.Range(0, nameLength);
+            int randomIndex = Random.Range(0, Const.BotNames.Length);
             Config.opponentName = Const.BotNames[randomIndex];
             OpponetProfileImg.GetComponent<Image>().sprite = AssetsManager.instance.profileSprites[randomProfileIndex];
             searchingPlayerAnimObj.GetComponent<Animator>().speed = 0;
@@ -570,7 +569,7 @@ public class MainMenuUiManager : MonoBehaviour
     {
         var coins = PlayerPrefsManager.GetTotalGoldCoins();
         string coinStr = coins.ToString();
-        lblCoinsCount.text = coinStr.ToString();
+        lblCoinsCount.text = coinStr;
         lblMulitplayerCoinsCount.text = coinStr;
 
         lblTotalCoins.text = coinStr;
@@ -1167,9 +1166,7 @@ public class MainMenuUiManager : MonoBehaviour
     /// </summary>
     private string CreateARandomRoomName()
     {
-        int randomRoomNumber = Random.Range(1000, 9999);
-        string randomRoomName = randomRoomNumber.ToString();
-        return randomRoomName;
+        return Random.Range(1000, 9999).ToString();
     }
 
     /// <summary>

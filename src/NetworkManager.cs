@@ -433,8 +433,7 @@ public class NetworkManager : PunBehaviour
 
     public int GenerateRandomNumber()
     {
-        int num = UnityEngine.Random.Range(2,100);
-        return num;
+        return UnityEngine.Random.Range(2,100);
     }
 
     public void JoinRapidGameRoom()

@@ -237,9 +237,8 @@ public class UiManager : MonoBehaviour
     private void UpdateMultiplayerDiceValue(int num)
     {
         diceButton.GetComponent<Button>().interactable = false;
-        int diceNum = num;
         diceButton.SetActive(false);
-        diceButton.GetComponent<Image>().sprite = diceSprites[diceNum - 1];
+        diceButton.GetComponent<Image>().sprite = diceSprites[num - 1];
 
         diceAnimObj.SetActive(true);
         diceAnimObj.GetComponent<Animator>().speed = 1.0f;
@@ -252,7 +251,7 @@ public class UiManager : MonoBehaviour
 
         // 0.58 seconds is how long the roll animation plays before StopDiceRollAnimation freezes
         // it.
-        StartCoroutine(StopDiceRollAnimation(diceButton, diceNum, 0.58f));
+        StartCoroutine(StopDiceRollAnimation(diceButton, num, 0.58f));
     }
 
     public void OnSkipTurnDiceRool()
@@ -310,9 +309,8 @@ public class UiManager : MonoBehaviour
 
         }
 
-        int diceNum = num;
         diceButton.SetActive(false);
-        diceButton.GetComponent<Image>().sprite = diceSprites[diceNum - 1];
+        diceButton.GetComponent<Image>().sprite = diceSprites[num - 1];
 
         diceAnimObj.SetActive(true);
         diceAnimObj.GetComponent<Animator>().speed = 1.0f;
@@ -323,7 +321,7 @@ public class UiManager : MonoBehaviour
             diceAnimObj.GetComponent<AudioSource>().Play();
         }
 
-        StartCoroutine(StopDiceRollAnimation(diceButton, diceNum, 0.58f));
+        StartCoroutine(StopDiceRollAnimation(diceButton, num, 0.58f));
     }
 
     public void OnMulitplayerDiceRoolClick(int randNum)
@@ -386,9 +384,8 @@ public class UiManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         diceButton.GetComponent<Button>().interactable = false;
-        int diceNum = number;
         diceButton.SetActive(false);
-        diceButton.GetComponent<Image>().sprite = diceSprites[diceNum - 1];
+        diceButton.GetComponent<Image>().sprite = diceSprites[number - 1];
 
         diceAnimObj.SetActive(true);
         diceAnimObj.GetComponent<Animator>().speed = 1.0f;
